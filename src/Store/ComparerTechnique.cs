@@ -1,0 +1,12 @@
+namespace Business.Store
+{
+    /// <summary>
+    /// The tick field that a TickComparer orders by.
+    /// </summary>
+    enum ComparerTechnique
+    {
+        PricePercent,
+        Volume,
+        Value
+    }
+}

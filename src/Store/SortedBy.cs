@@ -1,0 +1,8 @@
+namespace Business.Store
+{
+    enum SortedBy
+    {
+        Ascending,
+        Descending
+    }
+}
