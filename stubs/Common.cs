@@ -68,21 +68,31 @@ namespace RENBEMEX.OMS.Common
         }
 
         /// <summary>
-        /// A synchronized store locks its items; any other locks a new object, that is, not at all.
+        /// A synchronized store locks one object of its own; any other locks a new object, that
+        /// is, not at all.
         /// </summary>
-        private class HashStore : IStoreDict
+        private abstract class Store
         {
-            private OrderedDictionary m_Items = new OrderedDictionary();
+            private object m_Lock = new object();
             private bool m_Synchronized;
-            private Type m_ItemType;
+            protected Type m_ItemType;
 
-            public HashStore(bool synchronized, Type itemType)
+            protected Store(bool synchronized, Type itemType)
             {
                 m_Synchronized = synchronized;
                 m_ItemType = itemType;
             }
 
-            private object SyncRoot { get { return m_Synchronized ? m_Items : new object(); } }
+            protected object SyncRoot { get { return m_Synchronized ? m_Lock : new object(); } }
+        }
+
+        private class HashStore : Store, IStoreDict
+        {
+            private OrderedDictionary m_Items = new OrderedDictionary();
+
+            public HashStore(bool synchronized, Type itemType) : base(synchronized, itemType)
+            {
+            }
 
             public object this[object key]
             {
@@ -111,19 +121,13 @@ namespace RENBEMEX.OMS.Common
             }
         }
 
-        private class ListStore : IStoreList
+        private class ListStore : Store, IStoreList
         {
             private ArrayList m_Items = new ArrayList();
-            private bool m_Synchronized;
-            private Type m_ItemType;
 
-            public ListStore(bool synchronized, Type itemType)
+            public ListStore(bool synchronized, Type itemType) : base(synchronized, itemType)
             {
-                m_Synchronized = synchronized;
-                m_ItemType = itemType;
             }
-
-            private object SyncRoot { get { return m_Synchronized ? m_Items : new object(); } }
 
             public void Add(object item)
             {

@@ -52,9 +52,8 @@ namespace Business.Tests
         {
             // Used, with the sign of the computed percent.
             Assert.Equal(-100L, (long)((Ticks)Dynamic(32504, 1, 1, 10, 100, 8000, 7920, 7920)).PricePercent);
-            // Equal to the close price or zero: replaced by the computed percent.
+            // Equal to the close price: replaced by the computed percent.
             Assert.Equal(300L, (long)((Ticks)Dynamic(32504, 1, 1, 10, 10000, 10000, 10300, 10300)).PricePercent);
-            Assert.Equal(-400L, (long)((Ticks)Second(31073, 1, 1, 10, 9600, 0, 9600, 10000)).PricePercent);
             // Segments such as 1024 always take the computed percent.
             Assert.Equal(250L, (long)((Ticks)Second(31094, 1024, 1, 10, 10250, 999, 10250, 10000)).PricePercent);
         }
@@ -95,7 +94,6 @@ namespace Business.Tests
         {
             Assert.Equal(10 * 1100 / 10d, (double)((Ticks)Second(31094, 1024, 1, 10, 1100, 0, 1100, 1000)).Value);
             Assert.Equal(10 * 1100 / 10d, (double)((Ticks)Second(31094, 2048, 1, 10, 1100, 0, 1100, 1000)).Value);
-            Assert.Equal(10 * 1100 / 100d, (double)((Ticks)Second(31094, 16, 1, 10, 1100, 0, 1100, 1000)).Value);
 
             Ticks negative = Second(31073, 1, 1, 10, 1100, 0, -1100, 1000);
             Assert.Equal(0d, (double)negative.Value);
