@@ -75,7 +75,7 @@ namespace Business.Messages
 		/// than 2. Open is relative to close. High, low, LTP and ATP are all relative to open. For
 		/// example, close 10000 with open delta 50 gives open 9950, and a high delta of -30 then
 		/// gives high 9980. Fields must be read in this order, since each offset depends on the
-		/// escapes before it.
+		/// escapes before it. A packet too short for a field throws, so no price is half decoded.
 		/// </summary>
 		private void SetValue( byte[] Data ,  int MsgCode)
 		{
@@ -160,6 +160,7 @@ namespace Business.Messages
 			}
 			catch
 			{
+				throw;
 			}	
 		}
 

@@ -86,9 +86,9 @@ namespace Business.Store
 
             // BSE series are numbered from 1 and NSE series from 1001, so the two ranges do not
             // meet until BSE has 1000 series. A series already indexed keeps its first number
-            // across repeated calls.
-            int bseCount = 0;
-            int nseCount = 1000;
+            // across repeated calls, and a new one takes the next number after those indexed.
+            int bseCount = BusinessConstant.Instance.BSESeriesIndex.Count;
+            int nseCount = 1000 + BusinessConstant.Instance.NSESeriesIndex.Count;
             foreach (DataRow dr in drSeries)
             {
                 Business.Interface.InstrumentNameKey inKey;

@@ -499,11 +499,12 @@ namespace Business.Store
 		/// <summary>
 		/// Reverses ENCODE by taking the remainder against compact id times the multiplier. For
 		/// 20,035,001 with compact id 2, 20,035,001 % 20,000,000 = 35,001. An unmapped segment
-		/// gives compact id 0, and the modulus by zero then throws DivideByZeroException.
+		/// gives compact id 0, and its token, which ENCODE left unchanged, comes back as it is.
 		/// </summary>
 		public int DECODE(int nMarketSegment, int nToken)
 		{
-			return nToken % (nTokenMultiplier * MTMarketSegmentId(nMarketSegment));
+			int nCompactId = MTMarketSegmentId(nMarketSegment);
+			return nCompactId == 0 ? nToken : nToken % (nTokenMultiplier * nCompactId);
 		}
 
 		/// <summary>

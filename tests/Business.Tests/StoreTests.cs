@@ -44,6 +44,11 @@ namespace Business.Tests
             Assert.Equal(1001, BusinessConstant.Instance.NSETOken_Series["1001"]);
             Assert.Equal(1002, ((Ticks)Dynamic(32504, 1, 1003, 10, 0, 5000, 5100, 5100)).Series);
 
+            // A later call numbers its new series after those already indexed.
+            TokenTickStore.Instance.UpdateTokenInstrumentMap(Table(MASTER, "8,C,500040,9000", "1,BL,1004,6000"));
+            Assert.Equal(3, BusinessConstant.Instance.BSEToken_Series["500040"]);
+            Assert.Equal(1003, BusinessConstant.Instance.NSETOken_Series["1004"]);
+
             TokenKey key = new TokenKey(new OMSAssetID(BusinessConstant.Instance.ENCODE(2, 35001)));
             Assert.Equal(180000L, (long)TokenTickStore.Instance.GetBasePrice(key));
             Assert.Equal(21, (int)TokenTickStore.Instance.GetInstrumentNameKey(key));
@@ -82,6 +87,7 @@ namespace Business.Tests
 
             Assert.Equal(20035001, constant.ENCODE(2, 35001));
             Assert.Equal(35001, constant.DECODE(2, constant.ENCODE(2, 35001)));
+            Assert.Equal(35001, constant.DECODE(21, constant.ENCODE(21, 35001)));
             for (int id = 1; id <= 20; id++)
                 Assert.Equal(id, constant.MTMarketSegmentId(constant.MarketSegmentId(id)));
             Assert.Equal(0, constant.MTMarketSegmentId(3));

@@ -108,6 +108,10 @@ namespace Business.Tests
             try
             {
                 Assert.False(new Ticks(new byte[12]).VolumeExists());
+                // Cut inside the prices: none of them is kept half decoded.
+                byte[] cut = Dynamic(32504, 1, 1, 10, 0, 1000, 1100, 1100);
+                Array.Resize(ref cut, cut.Length - 2);
+                Assert.Equal(0L, (long)new Ticks(cut).LastTradedPrice);
                 Assert.True(new Ticks(Dynamic(32504, 1, 1, 10, 0, 1000, 1100, 1100)).VolumeExists());
                 Assert.False(new Ticks(Dynamic(32504, 1, 1, 10, 0, 1000, 1100, 1100, time: MessageConstants.CURRENTDATE_BASE1980 - 1)).VolumeExists());
             }
