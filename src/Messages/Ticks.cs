@@ -154,9 +154,9 @@ namespace Business.Messages
                             }
                             if (operation == 32504)
                             {
-                                if (BusinessConstant.Instance.NSETOken_Series.Contains(BSECode))
+                                if (BusinessConstant.Instance.NSEToken_Series.Contains(BSECode))
                                 {
-                                    m_Series = (Convert.ToInt16(BusinessConstant.Instance.NSETOken_Series[BSECode]));
+                                    m_Series = (Convert.ToInt16(BusinessConstant.Instance.NSEToken_Series[BSECode]));
                                 }
                                 else
                                 {
@@ -289,9 +289,9 @@ namespace Business.Messages
                                 }
                                 if (operation == 31073)
                                 {
-                                    if (BusinessConstant.Instance.NSETOken_Series.Contains(BSECode))
+                                    if (BusinessConstant.Instance.NSEToken_Series.Contains(BSECode))
                                     {
-                                        m_Series = (Convert.ToInt16(BusinessConstant.Instance.NSETOken_Series[BSECode]));
+                                        m_Series = (Convert.ToInt16(BusinessConstant.Instance.NSEToken_Series[BSECode]));
                                     }
                                     else
                                     {

@@ -353,7 +353,7 @@ namespace Business.Store
 		public System.Collections.Hashtable BSEToken_Series = new System.Collections.Hashtable();
 		public System.Collections.Hashtable BSESeriesIndex = new System.Collections.Hashtable();
 		
-		public System.Collections.Hashtable NSETOken_Series = new System.Collections.Hashtable();
+		public System.Collections.Hashtable NSEToken_Series = new System.Collections.Hashtable();
 		public System.Collections.Hashtable NSESeriesIndex = new System.Collections.Hashtable();
 
 

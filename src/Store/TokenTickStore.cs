@@ -142,9 +142,9 @@ namespace Business.Store
 
                 if (MarketSegmentId == 1)
                 {
-                    if (!BusinessConstant.Instance.NSETOken_Series.Contains(dr["ContractToken"]))
+                    if (!BusinessConstant.Instance.NSEToken_Series.Contains(dr["ContractToken"]))
                     {
-                        BusinessConstant.Instance.NSETOken_Series.Add(dr["ContractToken"].ToString(), Convert.ToInt32(BusinessConstant.Instance.NSESeriesIndex[dr["Series"].ToString().Trim()]));
+                        BusinessConstant.Instance.NSEToken_Series.Add(dr["ContractToken"].ToString(), Convert.ToInt32(BusinessConstant.Instance.NSESeriesIndex[dr["Series"].ToString().Trim()]));
                         
                     }
                 }

@@ -60,8 +60,8 @@ namespace Business.Tests
         [Fact]
         public void FilteredTopGainersAndLosersByCountRangeAndSeries()
         {
-            BusinessConstant.Instance.NSETOken_Series["1"] = 1001;
-            BusinessConstant.Instance.NSETOken_Series["2"] = 1001;
+            BusinessConstant.Instance.NSEToken_Series["1"] = 1001;
+            BusinessConstant.Instance.NSEToken_Series["2"] = 1001;
             AddFive();
             int code = BusinessConstant.TOPGNLS_GAINERS_WITH_FILTER_ADD_REQUEST;
 

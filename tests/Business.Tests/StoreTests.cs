@@ -41,13 +41,13 @@ namespace Business.Tests
             Assert.Equal(2, BusinessConstant.Instance.BSESeriesIndex["B"]);
             Assert.Equal(1002, BusinessConstant.Instance.NSESeriesIndex["BE"]);
             Assert.Equal(2, BusinessConstant.Instance.BSEToken_Series["500020"]);
-            Assert.Equal(1001, BusinessConstant.Instance.NSETOken_Series["1001"]);
+            Assert.Equal(1001, BusinessConstant.Instance.NSEToken_Series["1001"]);
             Assert.Equal(1002, ((Ticks)Dynamic(32504, 1, 1003, 10, 0, 5000, 5100, 5100)).Series);
 
             // A later call numbers its new series after those already indexed.
             TokenTickStore.Instance.UpdateTokenInstrumentMap(Table(MASTER, "8,C,500040,9000", "1,BL,1004,6000"));
             Assert.Equal(3, BusinessConstant.Instance.BSEToken_Series["500040"]);
-            Assert.Equal(1003, BusinessConstant.Instance.NSETOken_Series["1004"]);
+            Assert.Equal(1003, BusinessConstant.Instance.NSEToken_Series["1004"]);
 
             TokenKey key = new TokenKey(new OMSAssetID(BusinessConstant.Instance.ENCODE(2, 35001)));
             Assert.Equal(180000L, (long)TokenTickStore.Instance.GetBasePrice(key));
