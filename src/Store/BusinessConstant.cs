@@ -366,16 +366,13 @@ namespace Business.Store
 		{
 			switch(nMarketSegment)
 			{
-				// Some cases return other named constants whose values happen to equal the compact
-				// id. Here 4097 returns 16, and the next cases return 15, 13 and 11. Changing
-				// those constants would silently change the mapping.
 				case NMCE_FUTURES_MARKET_SEGMENT_ID: return 17;	
-				case 4097:				return MCX_FUTURES_SEGMENT_ID;								
-				case MCXSX_DERV_MARKET_SEGMENT_ID:			return OFFSET_MESSAGEHEADER_INCRE_NEWSIZE;								
+				case 4097:				return 16;								
+				case MCXSX_DERV_MARKET_SEGMENT_ID:			return 15;								
 				case NSE_CURRENCY_FUTURE_SEGMENT_ID:			return 14;								
-				case MCXSX_CURRENCY_FUTURES_SEGMENT_ID:			return OFFSET_MESSAGEHEADER_INCRE_OLDSIZE;								
+				case MCXSX_CURRENCY_FUTURES_SEGMENT_ID:			return 13;								
 				case MCXSX_UNDERLYING_SEGMENT_ID:			return 12;								
-				case MCXSX_EQUITY_MARKET_SEGMENT_ID:			return OFFSET_MBOMBPRESPONSE_INCRE_SEGMENTID;								
+				case MCXSX_EQUITY_MARKET_SEGMENT_ID:			return 11;								
 				case NSEL_SPOT_UNDERLYING_SEGMENT_ID:			return 10;								
 				case NSEL_SPOT_SEGMENT_ID:				return 9;								
 				case NCDEX_SPOT_SEGMENT_ID:				return 8;								
