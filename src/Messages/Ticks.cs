@@ -131,17 +131,17 @@ namespace Business.Messages
                 {
                     // For these four codes the segment is at 11, the exchange code at 15, the
                     // volume at 19 and the time at 32. Prices come from DynamicField.
-                    case 32504:
-                    case 32505:
-                    case 32506:
-                    case 32507:
+                    case BusinessConstant.MSG_CODE_BCAST_NSE_EQUITY_DYN:
+                    case BusinessConstant.MSG_CODE_BCAST_NSE_DERIVATIVES_DYN:
+                    case BusinessConstant.MSG_CODE_BCAST_BSE_EQUITY_DYN:
+                    case BusinessConstant.MSG_CODE_BCAST_MCX_FUTURES_DYN:
                         {
                             MarketSegID = BitConverter.ToInt16(rawByte, 11);
                             m_MarketSegmentId = MarketSegID;
                             string BSECode = BitConverter.ToInt32(rawByte, 15).ToString();
                             // A series is looked up only for 32506 (BSE map) and 32504 (NSE map).
                             // The other codes keep series 0, as does a code that has no map entry.
-                            if (operation == 32506)
+                            if (operation == BusinessConstant.MSG_CODE_BCAST_BSE_EQUITY_DYN)
                             {
                                 if (BusinessConstant.Instance.BSEToken_Series.Contains(BSECode))
                                 {
@@ -152,7 +152,7 @@ namespace Business.Messages
                                     m_Series = 0;
                                 }
                             }
-                            if (operation == 32504)
+                            if (operation == BusinessConstant.MSG_CODE_BCAST_NSE_EQUITY_DYN)
                             {
                                 if (BusinessConstant.Instance.NSEToken_Series.Contains(BSECode))
                                 {
@@ -202,12 +202,12 @@ namespace Business.Messages
                             {
                                 switch (MarketSegID)
                                 {
-                                    case 16:
-                                    case 1024:
-                                    case 64:
-                                    case 256:
-                                    case 16384:
-                                    case 2048:
+                                    case BusinessConstant.MCX_FUTURES_SEGMENT_ID:
+                                    case BusinessConstant.MCXSX_CURRENCY_FUTURES_SEGMENT_ID:
+                                    case BusinessConstant.NCDEX_FAO_SEGMENT_ID:
+                                    case BusinessConstant.NSEL_SPOT_SEGMENT_ID:
+                                    case BusinessConstant.NMCE_FUTURES_MARKET_SEGMENT_ID:
+                                    case BusinessConstant.NSE_CURRENCY_FUTURE_SEGMENT_ID:
                                         // int times double is computed in double, so the product
                                         // itself cannot overflow int.
                                         m_Value = (OMSValue)(volume * ltp);
@@ -234,8 +234,8 @@ namespace Business.Messages
                                 // configured divisor. All others use 100.
                                 switch (MarketSegID)
                                 {
-                                    case 1024:
-                                    case 2048:
+                                    case BusinessConstant.MCXSX_CURRENCY_FUTURES_SEGMENT_ID:
+                                    case BusinessConstant.NSE_CURRENCY_FUTURE_SEGMENT_ID:
 
                                         m_Value = (OMSValue)(volume * ltp / BusinessConstant.Instance.ENABLE_IRD_CHANGES);
                                         break;
@@ -268,15 +268,15 @@ namespace Business.Messages
                             // The second layout puts the segment at 22, the code at 26, the volume
                             // at 30, the price at 34, the time at 47 and the close at 173. Any
                             // other code sets nothing and still reaches the percent step.
-                            if (operation == 31073 ||
-                                   operation == 31074 ||
-                                   operation == 31075 ||
-                                   operation == 31094)
+                            if (operation == BusinessConstant.MSG_CODE_BCAST_NSE_EQUITY ||
+                                   operation == BusinessConstant.MSG_CODE_BCAST_NSE_DERIVATIVES ||
+                                   operation == BusinessConstant.MSG_CODE_BCAST_BSE_EQUITY ||
+                                   operation == BusinessConstant.MSG_CODE_BCAST_MCX_FUTURES)
                             {
                                 MarketSegID = BitConverter.ToInt32(rawByte, 22);
                                 m_MarketSegmentId = MarketSegID;
                                 string BSECode = BitConverter.ToInt32(rawByte, 26).ToString();
-                                if (operation == 31075)
+                                if (operation == BusinessConstant.MSG_CODE_BCAST_BSE_EQUITY)
                                 {
                                     if (BusinessConstant.Instance.BSEToken_Series.Contains(BSECode))
                                     {
@@ -287,7 +287,7 @@ namespace Business.Messages
                                         m_Series = 0;
                                     }
                                 }
-                                if (operation == 31073)
+                                if (operation == BusinessConstant.MSG_CODE_BCAST_NSE_EQUITY)
                                 {
                                     if (BusinessConstant.Instance.NSEToken_Series.Contains(BSECode))
                                     {
@@ -317,12 +317,12 @@ namespace Business.Messages
                                 {
                                     switch (MarketSegID)
                                     {
-                                        case 16:
-                                        case 1024:
-                                        case 64:
-                                        case 256:
-                                        case 16384:
-                                        case 2048:
+                                        case BusinessConstant.MCX_FUTURES_SEGMENT_ID:
+                                        case BusinessConstant.MCXSX_CURRENCY_FUTURES_SEGMENT_ID:
+                                        case BusinessConstant.NCDEX_FAO_SEGMENT_ID:
+                                        case BusinessConstant.NSEL_SPOT_SEGMENT_ID:
+                                        case BusinessConstant.NMCE_FUTURES_MARKET_SEGMENT_ID:
+                                        case BusinessConstant.NSE_CURRENCY_FUTURE_SEGMENT_ID:
                                             m_Value = (OMSValue)(volume * ltp);
                                             PriceFactor = RENBEMEX.OMS.Common.PriceFactor.GetPriceFactor(MarketSegID, BitConverter.ToInt32(rawByte, 26));
                                             if (PriceFactor > 0d)
@@ -344,8 +344,8 @@ namespace Business.Messages
                                 {
                                     switch (MarketSegID)
                                     {
-                                        case 1024:
-                                        case 2048:
+                                        case BusinessConstant.MCXSX_CURRENCY_FUTURES_SEGMENT_ID:
+                                        case BusinessConstant.NSE_CURRENCY_FUTURE_SEGMENT_ID:
 
                                             m_Value = (OMSValue)(volume * ltp / BusinessConstant.Instance.ENABLE_IRD_CHANGES);
                                             break;
@@ -402,11 +402,11 @@ namespace Business.Messages
                 //100 (LATEST PRICE - BASE PRICE) / BASE PRICE
 
 
-                if (MarketSegID == 1024 ||
-                    MarketSegID == 16 ||
-                    MarketSegID == 512 ||
-                    MarketSegID == 4096 ||
-                    MarketSegID == 16384
+                if (MarketSegID == BusinessConstant.MCXSX_CURRENCY_FUTURES_SEGMENT_ID ||
+                    MarketSegID == BusinessConstant.MCX_FUTURES_SEGMENT_ID ||
+                    MarketSegID == BusinessConstant.MCXSX_EQUITY_MARKET_SEGMENT_ID ||
+                    MarketSegID == BusinessConstant.MCXSX_DERV_MARKET_SEGMENT_ID ||
+                    MarketSegID == BusinessConstant.NMCE_FUTURES_MARKET_SEGMENT_ID
                     )
                 {
                     m_PricePercent = (OMSPrice)Convert.ToInt64((cp * Math.Pow(10, 2)));

@@ -461,31 +461,31 @@ namespace Business.Store
 				case NSE_DERV_FUTURE_MARKET_SEGMENT_CODE:
 				case NSE_DERV_OPTION_MARKET_SEGMENT_CODE:
 				{
-					nDecodedSegmentId = 2;
+					nDecodedSegmentId = NSE_DERIVATIVES_MARKET_SEGMENT_ID;
 					break;
 				}
 				case BSE_DERV_FUTURE_MARKET_SEGMENT_CODE:
 				case BSE_DERV_OPTION_MARKET_SEGMENT_CODE:
 				{
-					nDecodedSegmentId = 4;
+					nDecodedSegmentId = BSE_DERV_MARKET_SEGMENT_ID;
 					break;
 				}
 				case MSE_DERV_FUTURE_MARKET_SEGMENT_CODE:
 				case MSE_DERV_OPTION_MARKET_SEGMENT_CODE:
 				{
-					nDecodedSegmentId = 4096;
+					nDecodedSegmentId = MCXSX_DERV_MARKET_SEGMENT_ID;
 					break;
 				}
 				case MCXSX_CURR_FUTURE_MARKET_SEGMENT_CODE:
 				case MCXSX_CURR_OPTION_MARKET_SEGMENT_CODE:
 				{
-					nDecodedSegmentId = 1024;
+					nDecodedSegmentId = MCXSX_CURRENCY_FUTURES_SEGMENT_ID;
 					break;
 				}	
 				case NSE_CURR_FUTURE_MARKET_SEGMENT_CODE:
 				case NSE_CURR_OPTION_MARKET_SEGMENT_CODE:
 				{
-					nDecodedSegmentId = 2048;
+					nDecodedSegmentId = NSE_CURRENCY_FUTURE_SEGMENT_ID;
 					break;
 				}	
 					

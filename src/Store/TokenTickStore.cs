@@ -81,7 +81,7 @@ namespace Business.Store
 
 
             // Only instrument IDs 1 and 8 are given series numbers.
-            string loop = "InstrumentID in ( " + 1.ToString() + " , " + 8.ToString() + ") ";
+            string loop = "InstrumentID in ( " + BusinessConstant.NSE_EQUITY_CASH_MARKET_SEGMENT_CODE.ToString() + " , " + BusinessConstant.BSE_EQUITY_CASH_MARKET_SEGMENT_CODE.ToString() + ") ";
             DataRow[] drSeries = dsTokenInstrumentMap.Tables[0].Select(loop);
 
             // BSE series are numbered from 1 and NSE series from 1001, so the two ranges do not
@@ -99,7 +99,7 @@ namespace Business.Store
 
                 // Segment 1 feeds the NSE index and segment 8 the BSE index, matching the two
                 // token-to-series maps read during parsing.
-                if (MarketSegmentId == 1)
+                if (MarketSegmentId == BusinessConstant.NSE_EQUITY_MARKET_SEGMENT_ID)
                 {
                     if (!BusinessConstant.Instance.NSESeriesIndex.Contains(dr["Series"].ToString().Trim()))
                     {
@@ -108,7 +108,7 @@ namespace Business.Store
                     }
 
                 }
-                else if (MarketSegmentId == 8)
+                else if (MarketSegmentId == BusinessConstant.BSE_EQUITY_MARKET_SEGMENT_ID)
                 {
                     if (!BusinessConstant.Instance.BSESeriesIndex.Contains(dr["Series"].ToString().Trim()))
                     {
@@ -128,7 +128,7 @@ namespace Business.Store
                 MarketSegmentId = (int)inKey;
                 MarketSegmentId = BusinessConstant.Instance.DecodeMarketSegment(MarketSegmentId);
 
-                if (MarketSegmentId == 8)
+                if (MarketSegmentId == BusinessConstant.BSE_EQUITY_MARKET_SEGMENT_ID)
                 {
                     if (!BusinessConstant.Instance.BSEToken_Series.Contains(dr["ContractToken"]))
                     {
@@ -140,7 +140,7 @@ namespace Business.Store
                     }
                 }
 
-                if (MarketSegmentId == 1)
+                if (MarketSegmentId == BusinessConstant.NSE_EQUITY_MARKET_SEGMENT_ID)
                 {
                     if (!BusinessConstant.Instance.NSEToken_Series.Contains(dr["ContractToken"]))
                     {
