@@ -27,7 +27,7 @@ namespace Business.Messages
 		/// Decodes straight from the raw packet. LifeTHigh and LifeTLow are not set by this
 		/// decoding and remain 0.
 		/// </summary>
-		public DynamicField( int MesageCode ,byte[] RawPacket )
+		public DynamicField( int MessageCode ,byte[] RawPacket )
 		{
 			m_closePrice =0;
 			m_openPrice =0;
@@ -37,7 +37,7 @@ namespace Business.Messages
 			m_ATPrice =0;
 			m_LTHigh =0;
 			m_LTLow=0;
-			SetValue( RawPacket ,  MesageCode);
+			SetValue( RawPacket ,  MessageCode);
 		}
 		private short getClosingOffset ( int MsgCode )
 		{

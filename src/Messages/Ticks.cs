@@ -138,14 +138,14 @@ namespace Business.Messages
                         {
                             MarketSegID = BitConverter.ToInt16(rawByte, 11);
                             m_MarketSegmentId = MarketSegID;
-                            string BSECode = BitConverter.ToInt32(rawByte, 15).ToString();
+                            string exchangeCode = BitConverter.ToInt32(rawByte, 15).ToString();
                             // A series is looked up only for 32506 (BSE map) and 32504 (NSE map).
                             // The other codes keep series 0, as does a code that has no map entry.
                             if (operation == BusinessConstant.MSG_CODE_BCAST_BSE_EQUITY_DYN)
                             {
-                                if (BusinessConstant.Instance.BSEToken_Series.Contains(BSECode))
+                                if (BusinessConstant.Instance.BSEToken_Series.Contains(exchangeCode))
                                 {
-                                    m_Series = (Convert.ToInt16(BusinessConstant.Instance.BSEToken_Series[BSECode]));
+                                    m_Series = (Convert.ToInt16(BusinessConstant.Instance.BSEToken_Series[exchangeCode]));
                                 }
                                 else
                                 {
@@ -154,9 +154,9 @@ namespace Business.Messages
                             }
                             if (operation == BusinessConstant.MSG_CODE_BCAST_NSE_EQUITY_DYN)
                             {
-                                if (BusinessConstant.Instance.NSEToken_Series.Contains(BSECode))
+                                if (BusinessConstant.Instance.NSEToken_Series.Contains(exchangeCode))
                                 {
-                                    m_Series = (Convert.ToInt16(BusinessConstant.Instance.NSEToken_Series[BSECode]));
+                                    m_Series = (Convert.ToInt16(BusinessConstant.Instance.NSEToken_Series[exchangeCode]));
                                 }
                                 else
                                 {
@@ -275,12 +275,12 @@ namespace Business.Messages
                             {
                                 MarketSegID = BitConverter.ToInt32(rawByte, 22);
                                 m_MarketSegmentId = MarketSegID;
-                                string BSECode = BitConverter.ToInt32(rawByte, 26).ToString();
+                                string exchangeCode = BitConverter.ToInt32(rawByte, 26).ToString();
                                 if (operation == BusinessConstant.MSG_CODE_BCAST_BSE_EQUITY)
                                 {
-                                    if (BusinessConstant.Instance.BSEToken_Series.Contains(BSECode))
+                                    if (BusinessConstant.Instance.BSEToken_Series.Contains(exchangeCode))
                                     {
-                                        m_Series = (Convert.ToInt16(BusinessConstant.Instance.BSEToken_Series[BSECode]));
+                                        m_Series = (Convert.ToInt16(BusinessConstant.Instance.BSEToken_Series[exchangeCode]));
                                     }
                                     else
                                     {
@@ -289,9 +289,9 @@ namespace Business.Messages
                                 }
                                 if (operation == BusinessConstant.MSG_CODE_BCAST_NSE_EQUITY)
                                 {
-                                    if (BusinessConstant.Instance.NSEToken_Series.Contains(BSECode))
+                                    if (BusinessConstant.Instance.NSEToken_Series.Contains(exchangeCode))
                                     {
-                                        m_Series = (Convert.ToInt16(BusinessConstant.Instance.NSEToken_Series[BSECode]));
+                                        m_Series = (Convert.ToInt16(BusinessConstant.Instance.NSEToken_Series[exchangeCode]));
                                     }
                                     else
                                     {

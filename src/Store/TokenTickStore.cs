@@ -81,8 +81,8 @@ namespace Business.Store
 
 
             // Only instrument IDs 1 and 8 are given series numbers.
-            string loop = "InstrumentID in ( " + BusinessConstant.NSE_EQUITY_CASH_MARKET_SEGMENT_CODE.ToString() + " , " + BusinessConstant.BSE_EQUITY_CASH_MARKET_SEGMENT_CODE.ToString() + ") ";
-            DataRow[] drSeries = dsTokenInstrumentMap.Tables[0].Select(loop);
+            string seriesFilter = "InstrumentID in ( " + BusinessConstant.NSE_EQUITY_CASH_MARKET_SEGMENT_CODE.ToString() + " , " + BusinessConstant.BSE_EQUITY_CASH_MARKET_SEGMENT_CODE.ToString() + ") ";
+            DataRow[] drSeries = dsTokenInstrumentMap.Tables[0].Select(seriesFilter);
 
             // BSE series are numbered from 1 and NSE series from 1001, so the two ranges do not
             // meet until BSE has 1000 series. A series already indexed keeps its first number
