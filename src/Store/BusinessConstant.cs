@@ -81,16 +81,16 @@ namespace Business.Store
 		public const int OFFSET_MESSAGEHEADER_INCRE_NEWSIZE = 15;
 		public const int OFFSET_MESSAGEHEADER_INCRE_OLDSIZE = 13;
 		
-		public const short BSE_SERIES_A	 = (short)81;
-		public const short BSE_SERIES_B	 = (short)82;
-		public const short BSE_SERIES_EQ = (short)83;
-		public const short BSE_SERIES_F	 = (short)84;
-		public const short BSE_SERIES_G	 = (short)85;
-		public const short BSE_SERIES_R	 = (short)86;
-		public const short BSE_SERIES_S	 = (short)87;
-		public const short BSE_SERIES_T	 = (short)88;
-		public const short BSE_SERIES_TS = (short)89;
-		public const short BSE_SERIES_Z	 = (short)90;
+		public const short BSE_SERIES_A	 = 81;
+		public const short BSE_SERIES_B	 = 82;
+		public const short BSE_SERIES_EQ = 83;
+		public const short BSE_SERIES_F	 = 84;
+		public const short BSE_SERIES_G	 = 85;
+		public const short BSE_SERIES_R	 = 86;
+		public const short BSE_SERIES_S	 = 87;
+		public const short BSE_SERIES_T	 = 88;
+		public const short BSE_SERIES_TS = 89;
+		public const short BSE_SERIES_Z	 = 90;
 
 		public const string BSE_SERIES_A_STR	= "A";
 		public const string BSE_SERIES_B_STR	= "B";
@@ -186,8 +186,8 @@ namespace Business.Store
 		public const short  MARKET_SEGMENT_ID_NSE_DERV          =   2;			//NSE			
 		public const short  MARKET_SEGMENT_ID_NSX_CURRENCY_FUTURES =   4096;	//MCXSX			
 		public const short  MARKET_SEGMENT_ID_NCDEX_FAO				=   64;			//NCDEX			
-		public const short AUCTION_ORDER	= (short)7;				
-		public const short AUCTION_INFO_PRESENT = (short)7;				
+		public const short AUCTION_ORDER	= 7;				
+		public const short AUCTION_INFO_PRESENT = 7;				
 		
 
 		public const int UMC_STR_LEN = 30;

@@ -117,7 +117,7 @@ namespace Business.Store
                     SubMsgPriceDetailsTopGainers.Add(temp);
                 }
 
-                SubMessagePriceDetails [] topGainers = (SubMessagePriceDetails[]) (SubMsgPriceDetailsTopGainers.GetItemList() as SubMessagePriceDetails []) ;
+                SubMessagePriceDetails [] topGainers = SubMsgPriceDetailsTopGainers.GetItemList() as SubMessagePriceDetails [] ;
 
                 ITicks[] temp2 = sortedListByPricePercent.GetBottomRange(BusinessConstant.Instance.TOP_LOSERS_PRICE_PERCENT_COUNT);
 
@@ -148,7 +148,7 @@ namespace Business.Store
                     SubMsgPriceDetailsTopLosers.Add(temp);
                 }
 
-                SubMessagePriceDetails[] topLosers = (SubMessagePriceDetails[])(SubMsgPriceDetailsTopLosers.GetItemList() as SubMessagePriceDetails[]);
+                SubMessagePriceDetails[] topLosers = SubMsgPriceDetailsTopLosers.GetItemList() as SubMessagePriceDetails[];
 
                 // A reply is built only when at least one side has entries.
                 if(SubMsgPriceDetailsTopGainers.Count() == 0 && SubMsgPriceDetailsTopLosers.Count() == 0)
@@ -199,7 +199,7 @@ namespace Business.Store
                     SubMsgMostActiveByVolume.Add(temp);
                 }
 
-                SubMessageMostActiveElementDetails[] mostActiveByVolume = (SubMessageMostActiveElementDetails[])(SubMsgMostActiveByVolume.GetItemList() as SubMessageMostActiveElementDetails[]);
+                SubMessageMostActiveElementDetails[] mostActiveByVolume = SubMsgMostActiveByVolume.GetItemList() as SubMessageMostActiveElementDetails[];
 
                 ITicks[] temp2 = sortedListByValue.GetTopRange(BusinessConstant.Instance.TOP_GAINERS_VALUE_COUNT);
                 
@@ -217,7 +217,7 @@ namespace Business.Store
                     SubMsgMostActiveByValue.Add(temp);
                 }
 
-                SubMessageMostActiveElementDetails[] mostActiveByValue = (SubMessageMostActiveElementDetails[])(SubMsgMostActiveByValue.GetItemList() as SubMessageMostActiveElementDetails[]);
+                SubMessageMostActiveElementDetails[] mostActiveByValue = SubMsgMostActiveByValue.GetItemList() as SubMessageMostActiveElementDetails[];
 
                 if (SubMsgMostActiveByValue.Count() == 0 && SubMsgMostActiveByVolume.Count() == 0)
                     return null;
@@ -293,7 +293,7 @@ namespace Business.Store
                     }
                 }
 
-                SubMessagePriceDetails[] topGainers = (SubMessagePriceDetails[])(SubMsgPriceDetailsTopGainers.GetItemList() as SubMessagePriceDetails[]);
+                SubMessagePriceDetails[] topGainers = SubMsgPriceDetailsTopGainers.GetItemList() as SubMessagePriceDetails[];
 
                 ITicks[] ticks2 = sortedListByPricePercent.GetItemList();
 
@@ -332,7 +332,7 @@ namespace Business.Store
                     }
                 }
 
-                SubMessagePriceDetails[] topLosers = (SubMessagePriceDetails[])(SubMsgPriceDetailsTopLosers.GetItemList() as SubMessagePriceDetails[]);
+                SubMessagePriceDetails[] topLosers = SubMsgPriceDetailsTopLosers.GetItemList() as SubMessagePriceDetails[];
 
                 if (SubMsgPriceDetailsTopGainers.Count() == 0 && SubMsgPriceDetailsTopLosers.Count() == 0)
                     return null;
@@ -421,7 +421,7 @@ namespace Business.Store
                     }
                 }
 
-                SubMessageMostActiveElementDetails[] mostActiveByVolume = (SubMessageMostActiveElementDetails[])(SubMsgMostActiveByVolume.GetItemList() as SubMessageMostActiveElementDetails[]);
+                SubMessageMostActiveElementDetails[] mostActiveByVolume = SubMsgMostActiveByVolume.GetItemList() as SubMessageMostActiveElementDetails[];
 
 
                 switch (MessageCode)
@@ -469,7 +469,7 @@ namespace Business.Store
                     }
                 }
 
-                SubMessageMostActiveElementDetails[] mostActiveByValue = (SubMessageMostActiveElementDetails[])(SubMsgMostActiveByValue.GetItemList() as SubMessageMostActiveElementDetails[]);
+                SubMessageMostActiveElementDetails[] mostActiveByValue = SubMsgMostActiveByValue.GetItemList() as SubMessageMostActiveElementDetails[];
 
                 if (SubMsgMostActiveByValue.Count() == 0 && SubMsgMostActiveByVolume.Count() == 0)
                     return null;
